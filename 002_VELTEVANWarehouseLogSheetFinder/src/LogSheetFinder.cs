@@ -179,12 +179,12 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
 
                     // Builds the host's own result object through its ProgID. Every result gets a
                     // fixed score of 1.
-                    var tmp = (ITRESearchResult)Activator.CreateInstance(Type.GetTypeFromProgID("VELTEVAN.TREdge.QueryObjects.SearchResult"));
+                    var tmp = (ITRESearchResult)Microsoft.VisualBasic.Interaction.CreateObject("VELTEVAN.TREdge.QueryObjects.SearchResult");
                     tmp.Plugin = this;
                     tmp.RepositoryDirector = (VELTEVAN.Interop.FoundationObjectInterfaces.TRERepositoryDirector)result.RepositoryDirector;
                     tmp.Score = 1;
                     tmp.SearchID = result.SearchResultID;
-                    var props = (ITREPropertyCollection)Activator.CreateInstance(Type.GetTypeFromProgID("VELTEVAN.TREdge.PropertyCollection"));
+                    var props = (ITREPropertyCollection)Microsoft.VisualBasic.Interaction.CreateObject("VELTEVAN.TREdge.PropertyCollection");
 
                     foreach (KeyValuePair<string, object> o in result.Properties)
                     {
@@ -339,6 +339,8 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                     System.Threading.Thread.Sleep(0);
 
                 } while (unProcessed > 0 && !worker.CancellationPending);
+
+                e.Cancel = worker.CancellationPending;
             }
         }
 
@@ -384,6 +386,8 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                     System.Threading.Thread.Sleep(0);
 
                 } while (unProcessed > 0 && !worker.CancellationPending);
+
+                e.Cancel = worker.CancellationPending;
             }
             catch (Exception ex)
             {
