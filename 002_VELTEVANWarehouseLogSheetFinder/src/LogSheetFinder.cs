@@ -137,10 +137,10 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             worker.DoWork += new DoWorkEventHandler(DoWork);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
-            // The worker is registered after it starts. RunWorkerCompleted finds it here by
-            // reference to recover the ID.
-            worker.RunWorkerAsync(settings);
+            // The worker is registered before it starts, so RunWorkerCompleted always finds it
+            // here by reference to recover the ID.
             m_searchOperations[queryID] = worker;
+            worker.RunWorkerAsync(settings);
         }
 
         /// <summary>
@@ -432,8 +432,8 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             worker.DoWork += new DoWorkEventHandler(DoWork);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
-            worker.RunWorkerAsync(settings);
             m_searchOperations[id] = worker;
+            worker.RunWorkerAsync(settings);
         }
 
         /// <summary>
@@ -455,8 +455,8 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             worker.DoWork += new DoWorkEventHandler(DoBrowseResults);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
-            worker.RunWorkerAsync(settings);
             m_searchOperations[id] = worker;
+            worker.RunWorkerAsync(settings);
         }
 
         public void CancelBrowse(int id)
