@@ -65,7 +65,6 @@ namespace VELTEVAN.Tests
         public void FailingPrerequisitePatchesNothing(string exe)
         {
             string folder = ProductFolder("product", true);
-            PatchInstallHelper.ExpectedFiles = new[] { "VELTEVANGoldMain.exe" };
             PatchInstallHelper.PrerequisiteExes = new[] { new PatchInstallHelper.Prerequisite { Exe = exe } };
             try
             {
