@@ -170,6 +170,23 @@ namespace VELTEVAN.Tests
         }
 
         [Fact]
+        public void EverySearchStartedWithoutASynchronizationContextCompletes()
+        {
+            // With no context the completions run on pool threads, beside the host's next starts.
+            var completed = new CountdownEvent(10000);
+            m_host.Finder.SearchCompleted += (id, code, message) => completed.Signal();
+            var hostThread = new Thread(() =>
+            {
+                for (int id = 0; id < 10000; id++)
+                    m_host.Finder.StartSearch(id, new Query { RepositoryDirector = new RepositoryDirector { Descriptor = "file://elsewhere" } });
+            });
+            hostThread.Start();
+            hostThread.Join();
+
+            Assert.True(completed.Wait(30000));
+        }
+
+        [Fact]
         public void UnreachableServerIsASystemError()
         {
             m_host.Finder.StartSearch(1, m_host.Query());

@@ -139,7 +139,8 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             worker.WorkerSupportsCancellation = true;
             // The worker is registered before it starts, so RunWorkerCompleted always finds it
             // here by reference to recover the ID.
-            m_searchOperations[queryID] = worker;
+            lock (m_searchOperations)
+                m_searchOperations[queryID] = worker;
             worker.RunWorkerAsync(settings);
         }
 
@@ -405,10 +406,11 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             if (queryID >= BaseBrowseId)
                 throw new ArgumentOutOfRangeException("queryID", string.Format("The ID must be less than {0}", BaseBrowseId));
 
-            if (m_searchOperations.ContainsKey(queryID))
-            {
-                m_searchOperations[queryID].CancelAsync();
-            }
+            lock (m_searchOperations)
+                if (m_searchOperations.ContainsKey(queryID))
+                {
+                    m_searchOperations[queryID].CancelAsync();
+                }
         }
         #endregion
 
@@ -432,7 +434,8 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             worker.DoWork += new DoWorkEventHandler(DoWork);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
-            m_searchOperations[id] = worker;
+            lock (m_searchOperations)
+                m_searchOperations[id] = worker;
             worker.RunWorkerAsync(settings);
         }
 
@@ -455,7 +458,8 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             worker.DoWork += new DoWorkEventHandler(DoBrowseResults);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
-            m_searchOperations[id] = worker;
+            lock (m_searchOperations)
+                m_searchOperations[id] = worker;
             worker.RunWorkerAsync(settings);
         }
 
@@ -465,10 +469,11 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                 throw new ArgumentOutOfRangeException("id", string.Format("The ID must be less than {0}", BaseBrowseId));
 
             id = BaseBrowseId + id;
-            if (m_searchOperations.ContainsKey(id))
-            {
-                m_searchOperations[id].CancelAsync();
-            }
+            lock (m_searchOperations)
+                if (m_searchOperations.ContainsKey(id))
+                {
+                    m_searchOperations[id].CancelAsync();
+                }
         }
         #endregion
 
@@ -567,13 +572,16 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             {
                 // Removing inside the foreach is only safe because the method returns at once,
                 // before the enumerator moves on.
-                foreach (var pair in m_searchOperations)
+                lock (m_searchOperations)
                 {
-                    if (pair.Value == worker)
+                    foreach (var pair in m_searchOperations)
                     {
-                        int id = pair.Key;
-                        m_searchOperations.Remove(id);
-                        return id;
+                        if (pair.Value == worker)
+                        {
+                            int id = pair.Key;
+                            m_searchOperations.Remove(id);
+                            return id;
+                        }
                     }
                 }
 
