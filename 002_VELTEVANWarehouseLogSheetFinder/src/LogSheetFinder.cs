@@ -94,6 +94,7 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                     {
                         var client = GetQueryClient(GetServer(result.RepositoryDirector));
                         wssvc.ContentFile[] searchResults = client.Retrieve(result.SearchID);
+                        client.Close();
 
                         var results = new List<object>();
                         if (searchResults.Length > 0)
@@ -294,7 +295,9 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                         groupby = bSettings.GroupBy;
 
                     server = GetServer(query.RepositoryDirector);
-                    var results = GetQueryClient(server).FindResults(q, groupby);
+                    var client = GetQueryClient(server);
+                    var results = client.FindResults(q, groupby);
+                    client.Close();
 
                     int i = 0;
                     int total = results.Length;
@@ -359,7 +362,9 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
 
             try
             {
-                var results = GetQueryClient(GetServer(settings.RepositoryDirector)).BrowseResults(settings.Result, settings.GroupBy);
+                var client = GetQueryClient(GetServer(settings.RepositoryDirector));
+                var results = client.BrowseResults(settings.Result, settings.GroupBy);
+                client.Close();
 
                 s_logger.LogIt(LogLevel.Debug, "{0} results found grouping by {1}", results.Length, settings.GroupBy);
 
