@@ -151,7 +151,7 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
         /// </summary>
         void ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            using (var nlog = new NLogTraceMethodPath(s_logger, ""))
+            using (var tracer = new NLogTraceMethodPath(s_logger, ""))
             {
                 if (e.UserState is int)
                 {
@@ -181,11 +181,11 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
 
                     // Builds the host's own result object through its ProgID. Every result gets a
                     // fixed score of 1.
-                    var tmp = (ITRESearchResult)Microsoft.VisualBasic.Interaction.CreateObject("VELTEVAN.TREdge.QueryObjects.SearchResult");
-                    tmp.Plugin = this;
-                    tmp.RepositoryDirector = (VELTEVAN.Interop.FoundationObjectInterfaces.TRERepositoryDirector)result.RepositoryDirector;
-                    tmp.Score = 1;
-                    tmp.SearchID = result.SearchResultID;
+                    var hostResult = (ITRESearchResult)Microsoft.VisualBasic.Interaction.CreateObject("VELTEVAN.TREdge.QueryObjects.SearchResult");
+                    hostResult.Plugin = this;
+                    hostResult.RepositoryDirector = (VELTEVAN.Interop.FoundationObjectInterfaces.TRERepositoryDirector)result.RepositoryDirector;
+                    hostResult.Score = 1;
+                    hostResult.SearchID = result.SearchResultID;
                     var props = (ITREPropertyCollection)Microsoft.VisualBasic.Interaction.CreateObject("VELTEVAN.TREdge.PropertyCollection");
 
                     foreach (KeyValuePair<string, object> o in result.Properties)
@@ -202,9 +202,9 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                         }
                     }
 
-                    tmp.ReturnValues = (ITREReadOnlyPropertyCollection)props;
+                    hostResult.ReturnValues = (ITREReadOnlyPropertyCollection)props;
                     s_logger.LogIt(LogLevel.Debug, "Sending search result found for {0}", id);
-                    OnSearchResultFound(id, tmp);
+                    OnSearchResultFound(id, hostResult);
 
                     // Decremented after the event is raised, using the stored key (offset for
                     // browses). The worker's wait loop can only finish once every reported result
@@ -735,7 +735,7 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
         {
             string msg = "";
 
-            // Check if the iniotial exception was caused by a soap or communication error
+            // Check if the initial exception was caused by a soap or communication error
             if (ex is System.ServiceModel.FaultException<wssvc.WarehouseErrorDetail>)
             {
                 var fex = ex as System.ServiceModel.FaultException<wssvc.WarehouseErrorDetail>;
