@@ -183,7 +183,7 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                     // fixed score of 1.
                     var hostResult = (ITRESearchResult)Microsoft.VisualBasic.Interaction.CreateObject("VELTEVAN.TREdge.QueryObjects.SearchResult");
                     hostResult.Plugin = this;
-                    hostResult.RepositoryDirector = (VELTEVAN.Interop.FoundationObjectInterfaces.TRERepositoryDirector)result.RepositoryDirector;
+                    hostResult.RepositoryDirector = (TRERepositoryDirector)result.RepositoryDirector;
                     hostResult.Score = 1;
                     hostResult.SearchID = result.SearchResultID;
                     var props = (ITREPropertyCollection)Microsoft.VisualBasic.Interaction.CreateObject("VELTEVAN.TREdge.PropertyCollection");
@@ -566,7 +566,7 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
                 var client = new wssvc.WarehouseSearchClient("LogSheetFinderEndpoint");
                 string uri = client.Endpoint.Address.Uri.AbsoluteUri;
                 uri = uri.Replace("localhost", server);
-                client.Endpoint.Address = new System.ServiceModel.EndpointAddress(uri);
+                client.Endpoint.Address = new EndpointAddress(uri);
                 return client;
             }
         }
@@ -736,19 +736,19 @@ namespace VELTEVAN.Warehouse.LogSheetFinder
             string msg = "";
 
             // Check if the initial exception was caused by a soap or communication error
-            if (ex is System.ServiceModel.FaultException<wssvc.WarehouseErrorDetail>)
+            if (ex is FaultException<wssvc.WarehouseErrorDetail>)
             {
-                var fex = ex as System.ServiceModel.FaultException<wssvc.WarehouseErrorDetail>;
+                var fex = ex as FaultException<wssvc.WarehouseErrorDetail>;
                 msg = fex.Detail.ErrorMessage;
             }
             else if (ex is CommunicationException)
             {
-                msg = string.Format(global::VELTEVAN.Warehouse.LogSheetFinder.Properties.Resources.ErrorContactingWarehouse,
+                msg = string.Format(Properties.Resources.ErrorContactingWarehouse,
                     path, ex.Message);
             }
             else
             {
-                msg = string.Format(global::VELTEVAN.Warehouse.LogSheetFinder.Properties.Resources.ErrorSearching,
+                msg = string.Format(Properties.Resources.ErrorSearching,
                     path, ex.Message);
             }
 
